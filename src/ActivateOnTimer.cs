@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps calling Activate every frame once the delay has passed, since the timer is never reset or
-/// the component disabled.
+/// Calls Activate once the delay has passed, then disables itself.
 /// </summary>
 public class ActivateOnTimer : MonoBehaviour 
 {
@@ -31,6 +30,7 @@ public class ActivateOnTimer : MonoBehaviour
 		if(_timer > time_before_activation)
 		{
 			Activate();
+			enabled = false;
 		}
 	}
 
@@ -46,7 +46,6 @@ public class ActivateOnTimer : MonoBehaviour
 			enable_behaviour.enabled = true;
 		}
 
-		// A new prefab copy is spawned on every frame after the delay.
 		if(prefab_to_spawn != null)
 		{
 			GameObject new_go = Instantiate(prefab_to_spawn) as GameObject;

@@ -168,10 +168,7 @@ public class SmoothInterpolator2D
 		set 
 		{ 
 			m_TargetValue = value; 
-			// Direction is measured from the current value but is still added to m_InitialValue,
-			// so a retarget mid-tween ends at initial plus that offset, not at the new target,
-			// until the snap at the end.
-			m_Direction = m_TargetValue - m_CurrentValue;
+			m_Direction = m_TargetValue - m_InitialValue;
 		}
 	}
 

@@ -72,5 +72,12 @@ public class InterpolatorTests : HostTest
 		interp.Target = 20;
 		interp.Interpolate(0.25f);
 		Assert.Equal(15, interp.GetValue(), 0.001f);
+
+		SmoothInterpolator2D interp_2d = new SmoothInterpolator2D();
+		interp_2d.Setup(new Vector2(0, 0), new Vector2(10, 0), 1);
+		interp_2d.Interpolate(0.5f);
+		interp_2d.Target = new Vector2(20, 0);
+		interp_2d.Interpolate(0.25f);
+		AssertNear(new Vector2(15, 0), interp_2d.GetValue());
 	}
 }
