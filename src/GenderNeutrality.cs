@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Rewrites male pronouns in the text once at start to match the ruler's gender.
@@ -10,18 +11,18 @@ public class GenderNeutrality : MonoBehaviour {
 		string text = tm.text;
 		if(SpaceOperaManager.Singleton.EmperorGender == Gender.FEMALE)
 		{
-			// Plain substring replacement, so it also changes these letters inside longer words.
-			text = text.Replace("his", "her");
-			text = text.Replace("him", "her");
-			text = text.Replace("HIS", "HER");
-			text = text.Replace("HIM", "HER");
+			// Whole words only, so longer words holding these letters are left alone.
+			text = Regex.Replace(text, @"\bhis\b", "her");
+			text = Regex.Replace(text, @"\bhim\b", "her");
+			text = Regex.Replace(text, @"\bHIS\b", "HER");
+			text = Regex.Replace(text, @"\bHIM\b", "HER");
 		}
 		if(SpaceOperaManager.Singleton.EmperorGender == Gender.UNKNOWN)
 		{
-			text = text.Replace("his", "its");
-			text = text.Replace("him", "it");
-			text = text.Replace("HIS", "ITS");
-			text = text.Replace("HIM", "IT");
+			text = Regex.Replace(text, @"\bhis\b", "its");
+			text = Regex.Replace(text, @"\bhim\b", "it");
+			text = Regex.Replace(text, @"\bHIS\b", "ITS");
+			text = Regex.Replace(text, @"\bHIM\b", "IT");
 		}
 		tm.text = text;
 	}

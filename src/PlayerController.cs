@@ -9,9 +9,9 @@ public class PlayerController : MonoBehaviour
 	{
 		RaycastHit hit;
 		Vector3 global_forward = new Vector3(0.0f, 0.0f, 1.0f);
-		// Snaps the player onto whatever lies ahead on +Z; if nothing is hit, hit is default and
-		// it moves to near the origin.
-		Physics.Raycast(transform.position, global_forward * 1000, out hit);
+		// Snaps the player onto whatever lies ahead on +Z; if nothing is hit, it stays where it is.
+		if (!Physics.Raycast(transform.position, global_forward * 1000, out hit))
+			return;
 		
 		// Offsets by the sphere radius along the surface normal so the sphere rests on the
 		// surface, not inside it.

@@ -63,7 +63,7 @@ public class Poly2D
 				
 				//calculate the area of the triangle via heron's area.
 				float preRootArea = s * ( s - fSideLenA ) * ( s - fSideLenB ) * ( s - fSideLenC );
-				float triArea = Mathf.Sqrt( preRootArea );
+				float triArea = Mathf.Sqrt( Mathf.Max( preRootArea, 0f ) );
 				
 				area += triArea;
 			}

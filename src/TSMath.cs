@@ -124,11 +124,11 @@ public static class TSMath {
 		return Mathf.Atan2 ( cross, dot );
 	}
 	public static float GetUnsignedAngleBetween ( Vector2 A, Vector2 B ) {
-		// Acos expects unit vectors; the dot of non-normalised input outside -1..1 gives NaN.
-		return Mathf.Acos( Vector2.Dot (A, B) );
+		// Acos expects unit vectors; the dot is clamped so rounding past -1..1 gives no NaN.
+		return Mathf.Acos( Mathf.Clamp( Vector2.Dot (A, B), -1f, 1f ) );
 	}
 	public static float GetUnsignedAngleBetween ( Vector3 A, Vector3 B ) {
-		return Mathf.Acos( Vector3.Dot (A, B) );
+		return Mathf.Acos( Mathf.Clamp( Vector3.Dot (A, B), -1f, 1f ) );
 	}
 	public static Vector2 RotateVector( Vector2 vec_to_rotate, float angle_degrees ) {
 		float angle_rad = Mathf.Deg2Rad * angle_degrees;

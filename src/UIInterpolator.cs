@@ -51,6 +51,8 @@ public abstract class UIInterpolator : MonoBehaviour
 		else
 		{
 			bActive = false;
+			// the loop waits for Dismiss to start the tween
+			loop_timer = float.PositiveInfinity;
 		}
 	}
 	
@@ -101,8 +103,8 @@ public abstract class UIInterpolator : MonoBehaviour
 	
 	private void UpdateWithDeltaTime(float DeltaTime)
 	{
-		// The loop countdown runs even while inactive or done. Each expiry restarts the tween,
-		// resetting bDone and the delay.
+		// Once the tween has started, the loop countdown runs even while inactive or done. Each
+		// expiry restarts the tween, resetting bDone and the delay.
 		if (loop_time > 0f)
 		{
 			loop_timer -= DeltaTime;

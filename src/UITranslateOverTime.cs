@@ -30,10 +30,10 @@ public class UITranslateOverTime : UIInterpolator
 	// returns true when work is done
 	protected override bool UpdateInterpolation(float DeltaTime)
 	{
-		// On the first step, record the current position as the fixed start. Repeats then return
-		// there instead of drifting. For example, from (0,0) with offset (10,0), each loop runs
-		// (0,0) to (10,0) rather than (10,0) to (20,0).
-		if (save_initial_location)
+		// Without a set start, on the first step record the current position as the fixed start.
+		// Repeats then return there instead of drifting. For example, from (0,0) with offset (10,0),
+		// each loop runs (0,0) to (10,0) rather than (10,0) to (20,0).
+		if (save_initial_location && !set_initial_location)
 		{
 			initial_location = interp_object.transform.localPosition;
 			loc_interpolator.Setup(initial_location, initial_location + target_offset, interpolation_time, interpolation_type, 0f);

@@ -135,6 +135,7 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Clamp(int value, int min, int max) { return Math.Min(Math.Max(value, min), max); }
+		public static float Clamp(float value, float min, float max) { return Math.Min(Math.Max(value, min), max); }
 
 		/// <summary>
 		/// t is clamped to 0..1.

@@ -30,14 +30,14 @@ public class PlayerTests : HostTest
 	}
 
 	[Fact]
-	public void WithNothingAheadThePlayerGoesToTheOrigin()
+	public void WithNothingAheadThePlayerStaysPut()
 	{
 		GameObject behind = new GameObject("Behind");
 		behind.transform.position = new Vector3(5, 5, -10);
 		behind.AddComponent<SphereCollider>().radius = 2;
 		PlayerController player = Player(new Vector3(5, 5, 0));
 		Host.Step(0.1f);
-		AssertNear(new Vector2(0, 0), player.transform.position);
+		AssertNear(new Vector2(5, 5), player.transform.position);
 		Assert.Equal(0, player.transform.position.z);
 	}
 }

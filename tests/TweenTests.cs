@@ -16,6 +16,11 @@ public class TweenTests : HostTest
 		AudioSource music = go.AddComponent<AudioSource>();
 		go.AddComponent<FadeSoundOverTime>().interp_time = 0.5f;
 		go.SetActive(true);
+		UITranslateOverTime placed = Inactive("Placed").AddComponent<UITranslateOverTime>();
+		placed.set_initial_location = true;
+		placed.initial_location = new Vector2(0, 2);
+		placed.target_offset = new Vector2(4, 0);
+		placed.gameObject.SetActive(true);
 
 		Wait(0.25f);
 		Assert.Equal(0.5f, sprite.color.a, 0.02f);
@@ -28,6 +33,7 @@ public class TweenTests : HostTest
 		Assert.Equal(90, go.transform.rotation.eulerAngles.z);
 		Assert.Equal(3, go.transform.localScale.x);
 		AssertNear(new Vector2(5, 1), go.transform.localPosition);
+		AssertNear(new Vector2(4, 2), placed.transform.localPosition);
 		Assert.Equal(0, music.volume);
 	}
 
@@ -40,6 +46,10 @@ public class TweenTests : HostTest
 		UIScaleOverTime looped = ActivationTests.Scaler("Looped");
 		looped.loop_time = 1;
 		looped.gameObject.SetActive(true);
+		UIScaleOverTime waiting = ActivationTests.Scaler("Waiting");
+		waiting.activation_condition = UIInterpolator.ActivationCondition.ON_DISMISSAL;
+		waiting.loop_time = 1;
+		waiting.gameObject.SetActive(true);
 		Wait(0.4f);
 		Assert.Equal(1, delayed.transform.localScale.x);
 		Wait(0.35f);
@@ -47,6 +57,7 @@ public class TweenTests : HostTest
 		Assert.Equal(2, looped.transform.localScale.x);
 		Wait(0.5f);
 		Assert.Equal(1.5f, looped.transform.localScale.x, 0.05f);
+		Assert.Equal(1, waiting.transform.localScale.x);
 	}
 
 	[Fact]
