@@ -38,9 +38,9 @@ public class SmoothInterpolator1D
 		m_TotalTime = total_interp_time;
 		m_CurrentValue = current;
 		
-		float crrVelocity = ((m_CurrentValue - m_InitialValue)/(m_TargetValue - m_InitialValue));
+		float curr_fraction = ((m_CurrentValue - m_InitialValue)/(m_TargetValue - m_InitialValue));
 		
-		m_CurrentTime = crrVelocity * m_TotalTime;
+		m_CurrentTime = curr_fraction * m_TotalTime;
 	}
 	
 	public float Target
@@ -157,9 +157,9 @@ public class SmoothInterpolator2D
 		
 		// Progress is by straight-line distance, which assumes current lies on the
 		// initial-to-target line; equal endpoints divide by zero.
-		float crrVelocity = curr_dist/total_dist;
+		float curr_fraction = curr_dist/total_dist;
 		
-		m_CurrentTime = crrVelocity * m_TotalTime;
+		m_CurrentTime = curr_fraction * m_TotalTime;
 	}
 	
 	public Vector2 Target
