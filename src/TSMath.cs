@@ -47,42 +47,42 @@ public static class TSMath {
 		float dx12 = P2.x - P1.x;
 		float dx34 = P3.x - P4.x;
 
-		float x_max_ftlps;
-		float x_min_ftlps;
+		float x_max_12;
+		float x_min_12;
 		if ( dx12 < 0 )
 		{
-			x_min_ftlps = P2.x;
-			x_max_ftlps = P1.x;
+			x_min_12 = P2.x;
+			x_max_12 = P1.x;
 		} else
 		{
-			x_max_ftlps = P2.x;
-			x_min_ftlps = P1.x;
+			x_max_12 = P2.x;
+			x_min_12 = P1.x;
 		}
 		if ( dx34 > 0 )
 		{
-			if ( x_max_ftlps < P4.x || P3.x < x_min_ftlps )
+			if ( x_max_12 < P4.x || P3.x < x_min_12 )
 				return false;
-		} else if ( x_max_ftlps < P3.x || P4.x < x_min_ftlps )
+		} else if ( x_max_12 < P3.x || P4.x < x_min_12 )
 			return false;
 		
 		float dy12 = P2.y - P1.y;
 		float dy34 = P3.y - P4.y;
-		float y_max_ftlps;
-		float y_min_ftlps;
+		float y_max_12;
+		float y_min_12;
 		if ( dy12 < 0 )
 		{
-			y_max_ftlps = P1.y;
-			y_min_ftlps = P2.y;
+			y_max_12 = P1.y;
+			y_min_12 = P2.y;
 		} else
 		{
-			y_max_ftlps = P2.y;
-			y_min_ftlps = P1.y;
+			y_max_12 = P2.y;
+			y_min_12 = P1.y;
 		}
 		if ( dy34 > 0 )
 		{
-			if ( y_max_ftlps < P4.y || P3.y < y_min_ftlps )
+			if ( y_max_12 < P4.y || P3.y < y_min_12 )
 				return false;
-		} else if ( y_max_ftlps < P3.y || P4.y < y_min_ftlps )
+		} else if ( y_max_12 < P3.y || P4.y < y_min_12 )
 			return false;
 		
 		float vz1 = P1.x - P3.x;
@@ -164,8 +164,7 @@ public static class TSMath {
 	
 	public static float DT_LERP( float current, float target, float alpha, float delta_time ) {
 		float new_alpha = Mathf.Max( 0, Mathf.Min( 1, alpha * ( delta_time/ kSixtyFPSDelta ) ) );
-		float result = Mathf.Lerp( current, target, new_alpha );
-		return result;
+		return Mathf.Lerp( current, target, new_alpha );
 	}
 	
 	public static float DEGREE_NORMALIZE( float angle ) {
@@ -182,14 +181,10 @@ public static class TSMath {
 		if ( diff >= 180 ) {
 			if ( a < b ) {
 				a += 360;
-				float lerp1 = DT_LERP( a, b, alpha, delta_time );
-				float normalized_lerp = DEGREE_NORMALIZE( lerp1 );
-				return normalized_lerp;
+				return DEGREE_NORMALIZE( DT_LERP( a, b, alpha, delta_time ) );
 			} else {
 				b += 360;
-				float lerp2 = DT_LERP( a, b, alpha, delta_time );
-				float normalized_lerp = DEGREE_NORMALIZE( lerp2 );
-				return normalized_lerp;
+				return DEGREE_NORMALIZE( DT_LERP( a, b, alpha, delta_time ) );
 			}
 		}
 		return DT_LERP( a, b, alpha, delta_time );	
