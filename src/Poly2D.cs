@@ -122,7 +122,7 @@ public class Poly2D
 			float dot = Vector2.Dot( diff, normal );
 			// Points must lie on the non-negative side of each edge normal, so this only works for
 			// convex polygons with one winding direction.
-			if ( dot < -0.0001f ) // small error to accomodate float errors
+			if ( dot < -TSMath.SMALL_FLOAT ) // small error to accomodate float errors
 				return false;
 		}
 		return true;
@@ -146,7 +146,7 @@ public class Poly2D
 			center += m_Verts[ v ];
 		}
 		// Vertex average, not the area centroid; an empty polygon divides by zero.
-		center /= (float)NumVerts;
+		center /= NumVerts;
 		return center;
 	}
 	public void Grow( float size )
