@@ -75,7 +75,7 @@ public abstract class UIInterpolator : MonoBehaviour
 	protected void PostEnabled()
 	{
 		// go ahead and initialize if we have no delay
-		if (delay_time < 0.0001f && bActive)
+		if (delay_time < TSMath.SMALL_FLOAT && bActive)
 		{
             UpdateWithDeltaTime(0f);
 		}
