@@ -23,9 +23,9 @@ public class ActorController : MonoBehaviour {
 
 		ActorInfo ai = gameObject.GetComponent<ActorInfo>();
 		Bounds b = ai.ActorSprite.GetUntrimmedBounds();
-		Vector2 sizeA = new Vector2(Mathf.Abs(b.size.x), Mathf.Abs(b.size.y));
+		Vector2 size = new Vector2(Mathf.Abs(b.size.x), Mathf.Abs(b.size.y));
 		
-		Vector2 target = new Vector2(stage_transform.position.x, stage_transform.position.y + sizeA.y * 0.5f);
+		Vector2 target = new Vector2(stage_transform.position.x, stage_transform.position.y + size.y * 0.5f);
 		Vector2 initial = target + new Vector2(-10.0f, 0.0f);
 		
 		loc_interp.Setup(initial, target, 1.0f, INTERP.Deceleration);
@@ -161,17 +161,15 @@ public class ActorController : MonoBehaviour {
 		if(ai.EmoteTimer < 0)
 		{
 			ai.EmoteTimer += time_between_emotes;
-			GameObject this_go = ai.gameObject;
-			
-			GameObject note_collider = GetRandomMusicNote();
+			GameObject note_button = GetRandomMusicNote();
 			
 			GameObject new_go = Instantiate(SpaceOperaManager.Singleton.MusicNoteEmoteTemplate) as GameObject;
 			tk2dSprite sp = new_go.GetComponent<tk2dSprite>();
 			// The emote copies the sprite of a random active toggle so the note matches a chosen
 			// voice.
-			sp.spriteId = note_collider.GetComponentInChildren<tk2dSprite>().spriteId;
+			sp.spriteId = note_button.GetComponentInChildren<tk2dSprite>().spriteId;
 			
-			new_go.transform.position = this_go.transform.position + new Vector3(0.0f, 1.0f, 0.0f);
+			new_go.transform.position = ai.transform.position + new Vector3(0.0f, 1.0f, 0.0f);
 			new_go.SetActive(true);
 		}
 	}
