@@ -475,8 +475,8 @@ public class SpaceOperaManager : MonoBehaviour
 		
 		
 		// Example with defaults: all 2 required notes sung and nothing extra gives 2 + 1*2 = +4;
-		// one of two sung plus one wrong gives partial + 1 - (score_wrong_note_penalty... added)
-		// then -1 for a single miss.
+		// one of two sung plus one wrong note gives 0 + 1 - 2 = -1, as the miss and the wrong note
+		// count as two wrong.
 		if(num_sprites_correct == num_sprites_required)
 			crowd_score_delta += score_all_correct_bonus;
 		else if(num_sprites_correct > 0)
